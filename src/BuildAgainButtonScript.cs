@@ -1,0 +1,37 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Forwards a mouse click to the target's build-again handler.
+/// </summary>
+[Serializable]
+public class BuildAgainButtonScript : MonoBehaviour
+{
+    public GameObject targetObject;
+
+    public BuildAgainButtonScript()
+    {
+        targetObject = null;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void OnMouseDown()
+    {
+        // OnMouseDown only fires if this object has a collider; targetObject must be assigned and
+        // carry a TargetScript, or this throws.
+        targetObject.GetComponent<TargetScript>().BuildAgainButtonPressed();
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Forwards a mouse click to the target's build handler.
+/// </summary>
+[Serializable]
+public class BuildButtonScript : MonoBehaviour
+{
+    public GameObject targetObject;
+
+    public BuildButtonScript()
+    {
+        targetObject = null;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void OnMouseDown()
+    {
+        // Needs a collider here, and targetObject set with a TargetScript, or the click throws.
+        targetObject.GetComponent<TargetScript>().BuildButtonPressed();
+    }
+
+    public virtual void Main()
+    {
+    }
+}

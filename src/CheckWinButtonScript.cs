@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class CheckWinButtonScript : MonoBehaviour
+{
+    /// <summary>
+    /// Clicks on this button currently do nothing.
+    /// </summary>
+    public GameObject targetObject;//object containing information about the current level
+
+    // Use this for initialization
+    public virtual void Start()
+    {
+    }
+
+    // Update is called once per frame
+    public virtual void Update()
+    {
+
+    }
+    public virtual void OnMouseDown()
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class StartButtonScript : MonoBehaviour {
+
+    public GameObject mainMenu;
+
+	// Use this for initialization
+	public virtual void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () {
+	
+	}
+
+    /// <summary>
+    /// Empty handler; clicking does nothing.
+    /// </summary>
+    public virtual void OnMouseDown()
+    {
+    }
+}
