@@ -48,6 +48,7 @@ public class BlueprintScript : MonoBehaviour
             GridObject.GetComponent<GridScript>().width = width;//Set Width
             GridObject.GetComponent<GridScript>().length = length;//Set Length
             GridObject.GetComponent<GridScript>().id = ii;//Set ID
+            GridObject.GetComponent<GridScript>().gridScale = gridScale;//Set the scale
             GridObject.GetComponent<GridScript>().currentObject = currentObject; //Set currentObject
             GridObject.GetComponent<GridScript>().mainGridObject = MainGridObject;//Set MainGridObject
             // Layer grids are parented in id order, so grid ii ends up at child index ii+1.

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class CheckWinButtonScript : MonoBehaviour
 {
-    /// <summary>
-    /// Clicks on this button currently do nothing.
-    /// </summary>
     public GameObject targetObject;//object containing information about the current level
 
     // Use this for initialization
@@ -19,5 +16,6 @@ public class CheckWinButtonScript : MonoBehaviour
     }
     public virtual void OnMouseDown()
     {
+        targetObject.GetComponent<TargetScript>().checkButtonPressed();
     }
 }

@@ -2,21 +2,49 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-[Serializable]
 public partial class GameControllerScript : MonoBehaviour
 {
-    public GameObject Target;
-    public int level;
-    public Boo.Lang.Hash[] Levels;
-
     public virtual void Start()
     {
         //The initial level is -1, and remains -1 until the main menu 
         //Specifies a level number.
         level = -1;
 
+        //The level table: each level's target shape (index layer*length*width + row*width + column,
+        //0 = empty, else the colour), its size and its score constants.
+        Levels = new Boo.Lang.Hash[]
+        {
+            LevelInfo(new int[] { 1, 1, 0, 2, 0, 0, 0, 0, 0 }, 1, 30),
+            LevelInfo(new int[] { 1, 1, 1, 1, 0, 0, 1, 0, 0,
+                                  2, 0, 0, 0, 0, 0, 0, 0, 0 }, 2, 60),
+            LevelInfo(new int[] { 3, 1, 1, 1, 1, 0, 1, 0, 0,
+                                  3, 2, 0, 2, 0, 0, 0, 0, 0,
+                                  3, 0, 0, 0, 0, 0, 0, 0, 0 }, 3, 90)
+        };
+        numLevels = Levels.Length;
+
         //Start the background music when the game boots
         GetComponent<AudioSource>().Play();
+    }
+
+    //A level of a 3x3 footprint, scored 10 a block, with scoreTime seconds before time costs points.
+    private static Boo.Lang.Hash LevelInfo(int[] target, int height, int scoreTime)
+    {
+        Boo.Lang.Hash info = new Boo.Lang.Hash();
+        info["target"] = target;
+        info["height"] = height;
+        info["length"] = 3;
+        info["width"] = 3;
+        info["ScoreBlockConst"] = 10;
+        info["ScoreTimeConst"] = scoreTime;
+        info["ScoreCheckConst"] = 1;
+        return info;
+    }
+
+    //A completed level takes the player back to the level menu.
+    public virtual void OnLevelComplete()
+    {
+        Application.LoadLevel("Menu");
     }
 
     //Update is called once per frame

@@ -15,10 +15,8 @@ public class StartButtonScript : MonoBehaviour {
 	
 	}
 
-    /// <summary>
-    /// Empty handler; clicking does nothing.
-    /// </summary>
     public virtual void OnMouseDown()
     {
+        mainMenu.GetComponent<MainMenu>().StartButtonPressed();
     }
 }
