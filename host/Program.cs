@@ -201,12 +201,6 @@ public static class Program
         return o;
     }
 
-    static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-            Engine.Frame();
-    }
-
     public static void Run(string line)
     {
         string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -251,7 +245,8 @@ public static class Program
                     Engine.Frame();
                     break;
                 case "wait":
-                    Frames((int)Math.Round(float.Parse(a[1]) / Engine.deltaTime));
+                    for (int i = (int)Math.Round(float.Parse(a[1]) * Engine.framesPerSecond); i > 0; i--)
+                        Engine.Frame();
                     break;
                 case "show":
                     Console.WriteLine("Scene \"" + Engine.sceneName + "\"");

@@ -205,6 +205,7 @@ public class TargetScript : MonoBehaviour {
     {
         gameState = "Build";
         Canvas.GetComponent<LevelCanvasScript>().timesChecked = numChecks;
+        Canvas.GetComponent<LevelCanvasScript>().changeGameState(gameState);
         gameObject.SetActive(false);
         CurrentObject.SetActive(true);
         BlueprintObject.SetActive(true);

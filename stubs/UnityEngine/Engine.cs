@@ -12,13 +12,13 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float deltaTime = 1 / 60f;
+        public const int framesPerSecond = 60;
         public static List<GameObject> objects = new List<GameObject>();
         public static bool dirty;
         public static string sceneName;
         static (string name, Action build)[] scenes;
         static int pending = -1;
-        static int frame;
+        static int frame, levelFrames;
         static List<Routine> routines = new List<Routine>();
         static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -76,7 +76,7 @@ namespace UnityEngine
             }
             routines.RemoveAll(r => !r.owner.gameObject.inScene);
             sceneName = scenes[index].name;
-            Time.timeSinceLevelLoad = 0;
+            Time.timeSinceLevelLoad = levelFrames = 0;
             Console.WriteLine("Loaded scene " + index + " \"" + sceneName + "\"");
             scenes[index].build();
             if (notify)
@@ -94,7 +94,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
-            Time.timeSinceLevelLoad += deltaTime;
+            Time.timeSinceLevelLoad = ++levelFrames / (float)framesPerSecond;
             StartDue();
             GameObject p = Input.pointer;
             if (p != null && p.inScene && p.activeInHierarchy)
