@@ -249,9 +249,9 @@ public static class Program
                         Engine.Frame();
                     break;
                 case "show":
+                    var roots = a.Length > 1 ? new[] { Find(a[1]) } : Engine.objects.Where(o => o.transform.parent == null && o.activeSelf).ToArray();
                     Console.WriteLine("Scene \"" + Engine.sceneName + "\"");
-                    var roots = a.Length > 1 ? new[] { Find(a[1]) } : Engine.objects.Where(o => o.transform.parent == null && o.activeSelf);
-                    foreach (var o in roots.ToList())
+                    foreach (var o in roots)
                         Show(o, "");
                     break;
                 default:
