@@ -241,11 +241,14 @@ public class JobTests : Play
     public void TargetButtonsCheckAndBuildAgain()
     {
         Enter(0);
-
         Run("click Target(Clone)/CheckWinButton");
         Assert.NotNull(Seen("Canvas/CheckWin"));
-        Run("click Target(Clone)/BuildAgainButton");
+        Assert.Contains("pos=(0.00, -4.30, 15.00)", Seen("Target(Clone)"));
+
+        Enter(0);
+        Run("call Canvas BuildButtonPressed", "call Canvas checkButtonPressed", "click Target(Clone)/BuildAgainButton");
         Assert.NotNull(Seen("Canvas/TimerBuild"));
+        Assert.NotNull(Seen("Blueprint(Clone)"));
         Assert.Null(Seen("Canvas/CheckWin"));
     }
 

@@ -19,9 +19,12 @@ public abstract class Play : IDisposable
         return Capture(Program.Boot);
     }
 
+    // A script's exception fails the test.
     protected static string Run(params string[] lines)
     {
-        return Capture(() => Array.ForEach(lines, Program.Run));
+        string output = Capture(() => Array.ForEach(lines, Program.Run));
+        Assert.DoesNotContain("Exception in", output);
+        return output;
     }
 
     static string Capture(Action action)
