@@ -45,7 +45,12 @@ namespace UnityEngine
 
         public static void Prefab(params GameObject[] roots)
         {
-            foreach (var o in roots.SelectMany(Tree))
+            Remove(roots.SelectMany(Tree));
+        }
+
+        static void Remove(IEnumerable<GameObject> gone)
+        {
+            foreach (var o in gone.ToList())
             {
                 o.inScene = false;
                 objects.Remove(o);
@@ -69,11 +74,7 @@ namespace UnityEngine
 
         static void Load(int index, bool notify)
         {
-            foreach (var o in objects.Where(o => !Root(o.transform).kept).ToList())
-            {
-                o.inScene = false;
-                objects.Remove(o);
-            }
+            Remove(objects.Where(o => !Root(o.transform).kept));
             routines.RemoveAll(r => !r.owner.gameObject.inScene);
             sceneName = scenes[index].name;
             Time.timeSinceLevelLoad = levelFrames = 0;
