@@ -226,12 +226,11 @@ public class LevelCanvasScript : MonoBehaviour
     }
 
     /// <summary>
-    /// TargetScript is notified before the screen switches to Build.
+    /// TargetScript switches the screen to Build, as it does for its own button.
     /// </summary>
     public virtual void BuildButtonPressed()
     {
         targetObject.GetComponent<TargetScript>().BuildButtonPressed();
-        changeGameState("Build");
     }
 
     public virtual void MenuButtonPressed()
