@@ -38,9 +38,9 @@ public class CurrentScript : MonoBehaviour
             for(int jj=0;jj<length;jj++)
                 for (int kk=0;kk<width;kk++)
                 { 
-                    // Cubes are centred on x and z using integer division: length 3 gives offsets
-                    // -1..1. The x offset uses length and the z offset uses width.
-                    CubeObject = (GameObject)Instantiate(Cube, new Vector3(kk - length / 2,ii, jj-width/2),Quaternion.identity);//Create a cube object.
+                    // Cubes are centred on x and z using integer division: width 3 gives offsets
+                    // -1..1. The x offset (column kk) uses width and the z offset (row jj) uses length.
+                    CubeObject = (GameObject)Instantiate(Cube, new Vector3(kk - width / 2,ii, jj-length/2),Quaternion.identity);//Create a cube object.
                     CubeObject.transform.parent = transform;//Have the object's parent be the current object
                     // The number in each name matches the cube's index in current, so cubes can be
                     // found by name.

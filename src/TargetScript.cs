@@ -153,9 +153,9 @@ public class TargetScript : MonoBehaviour {
                     }
                     if(target[i*length*width + j*width + k] > 0)
                     {
-                        // x is k - length/2 and z is j - width/2 with integer division, so the
-                        // shape is roughly centred only when length equals width.
-                        Transform targetCube = (Transform)Instantiate(TargetCube, new Vector3(k-length/2,i,j-width/2), Quaternion.identity);
+                        // x is column k - width/2 and z is row j - length/2 with integer
+                        // division, so the shape is centred on both axes.
+                        Transform targetCube = (Transform)Instantiate(TargetCube, new Vector3(k-width/2,i,j-length/2), Quaternion.identity);
                         targetCube.GetComponent<Renderer>().material = cellMaterials[target[i*length*width + j*width + k]];
                         targetCube.transform.parent = transform;
                     }
@@ -340,6 +340,7 @@ public class TargetScript : MonoBehaviour {
             {
                 StopCoroutine("CheckWinAnimation");
                 winner();
+                yield break;
             }
             else 
                 yield return null;
