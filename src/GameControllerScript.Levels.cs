@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System;
 
 public partial class GameControllerScript : MonoBehaviour
 {
