@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class LevelCanvasScript : MonoBehaviour
@@ -181,8 +179,8 @@ public class LevelCanvasScript : MonoBehaviour
         int total = time;
         // Minutes wrap at 60. For example, 754 s gives minutes 12 and seconds 34, shown as 1, 2,
         // 3, 4, and 3600 s shows as 00:00.
-        int minutes = UnityBuiltins.parseInt(total / 60) % 60;
-        int seconds = UnityBuiltins.parseInt(total % 60);
+        int minutes = (total / 60) % 60;
+        int seconds = total % 60;
         int minute0 = minutes / 10;
         int minute1 = minutes % 10;
         int second0 = seconds / 10;
