@@ -9,11 +9,6 @@ public class BuildAgainButtonScript : MonoBehaviour
 {
     public GameObject targetObject;
 
-    public BuildAgainButtonScript()
-    {
-        targetObject = null;
-    }
-
     public virtual void Start()
     {
     }
@@ -27,9 +22,5 @@ public class BuildAgainButtonScript : MonoBehaviour
         // OnMouseDown only fires if this object has a collider; targetObject must be assigned and
         // carry a TargetScript, or this throws.
         targetObject.GetComponent<TargetScript>().BuildAgainButtonPressed();
-    }
-
-    public virtual void Main()
-    {
     }
 }

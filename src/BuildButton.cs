@@ -7,14 +7,4 @@ using UnityEngine;
 [Serializable]
 public class BuildButton : MonoBehaviour
 {
-    public BuildButton()
-    {
-    }
-
-    /// <summary>
-    /// Empty; the component adds no behaviour to its object.
-    /// </summary>
-    public virtual void Main()
-    {
-    }
 }

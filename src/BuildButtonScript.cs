@@ -9,11 +9,6 @@ public class BuildButtonScript : MonoBehaviour
 {
     public GameObject targetObject;
 
-    public BuildButtonScript()
-    {
-        targetObject = null;
-    }
-
     public virtual void Start()
     {
     }
@@ -26,9 +21,5 @@ public class BuildButtonScript : MonoBehaviour
     {
         // Needs a collider here, and targetObject set with a TargetScript, or the click throws.
         targetObject.GetComponent<TargetScript>().BuildButtonPressed();
-    }
-
-    public virtual void Main()
-    {
     }
 }

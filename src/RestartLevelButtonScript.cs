@@ -22,8 +22,4 @@ public class RestartLevelButtonScript : MonoBehaviour
 		// Assumes targetObject is assigned and carries a TargetScript component.
 		targetObject.GetComponent<TargetScript>().RestartLevelButtonPressed();
 	}
-
-	public virtual void Main()
-	{
-	}
 }
