@@ -76,12 +76,11 @@ public class LevelCanvasScript : MonoBehaviour
     {
         for (int c = 0; c < stateComponents.Length; c++)
         {
-            GameObject i = default(GameObject);
-            i = stateComponents[c];
+            GameObject stateComponent = stateComponents[c];
             // Casting to object tests for a true null reference only, bypassing Unity's overloaded
             // equality, so destroyed objects are not skipped.
-            if ((object)i != null)
-                i.SetActive(true);
+            if ((object)stateComponent != null)
+                stateComponent.SetActive(true);
         }
     }
 
@@ -89,13 +88,9 @@ public class LevelCanvasScript : MonoBehaviour
     {
         for (int c = 0; c < stateComponents.Length; c++)
         {
-            GameObject i = default(GameObject);
-            i = stateComponents[c];
-            if ((object)i != null)
-            {
-                i = stateComponents[c];
-                i.SetActive(false);
-            }
+            GameObject stateComponent = stateComponents[c];
+            if ((object)stateComponent != null)
+                stateComponent.SetActive(false);
         }
     }
 
@@ -203,22 +198,20 @@ public class LevelCanvasScript : MonoBehaviour
         {
             int timesChecked0Int = timesChecked % 10;
             int timesChecked1Int = (timesChecked / 10) % 10;
-            GameObject timesChecked0Script = timesLooked.transform.GetChild(0).gameObject;
-            timesChecked0Script.GetComponent<DigitScript>().changeDigit(timesChecked0Int);
+            GameObject timesChecked0Digit = timesLooked.transform.GetChild(0).gameObject;
+            timesChecked0Digit.GetComponent<DigitScript>().changeDigit(timesChecked0Int);
             // From 10 upward the panel is shifted to x = -2 to make room for the tens digit. The
             // digit is made visible only when the count is exactly 10, so it is expected to pass
             // through 10 on its way up.
             if (timesChecked >= 10)
             {
-                GameObject timesChecked1Script;
-                int xValue = -2;
-                Vector2 x = timesLooked.GetComponent<RectTransform>().anchoredPosition;
-                x.x = xValue;
-                timesLooked.GetComponent<RectTransform>().anchoredPosition = x;
-                timesChecked1Script = timesLooked.transform.GetChild(1).gameObject;
-                timesChecked1Script.GetComponent<DigitScript>().changeDigit(timesChecked1Int);
+                Vector2 anchoredPosition = timesLooked.GetComponent<RectTransform>().anchoredPosition;
+                anchoredPosition.x = -2;
+                timesLooked.GetComponent<RectTransform>().anchoredPosition = anchoredPosition;
+                GameObject timesChecked1Digit = timesLooked.transform.GetChild(1).gameObject;
+                timesChecked1Digit.GetComponent<DigitScript>().changeDigit(timesChecked1Int);
                 if (timesChecked == 10)
-                    timesChecked1Script.SetActive(true);
+                    timesChecked1Digit.SetActive(true);
             }
         }
     }
@@ -275,13 +268,5 @@ public class LevelCanvasScript : MonoBehaviour
     public virtual void BuildAgainButtonPressed()
     {
         targetObject.GetComponent<TargetScript>().BuildAgainButtonPressed();
-    }
-
-    public virtual void Main()
-    {
-    }
-
-    public LevelCanvasScript()
-    {
     }
 }
