@@ -22,7 +22,7 @@ public class GC0Script : MonoBehaviour
                 int numOfChildren = newObj.transform.GetChildCount();//Find out how many grids there are.
                 if (numOfChildren > 1)//If the grid related to this button is present
                 {
-                    grid = GameObject.Find("Blueprint(Clone)").transform.GetChild(1);//There are more than 1 children objects, so we know the grid exists
+                    grid = newObj.transform.GetChild(1);//There are more than 1 children objects, so we know the grid exists
                     // The overlay spans from 0.4 below the grid's origin to 1.55 above it, in
                     // world units, projected to screen space.
                     Vector3 gridMinScreen = Camera.main.WorldToScreenPoint(new Vector3(grid.position.x - .4f, grid.position.y - .4f, grid.position.z));//Create a screen coordinate adjustment with respect to the grid

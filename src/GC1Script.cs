@@ -19,7 +19,7 @@ public class GC1Script : MonoBehaviour {
                 // Layer 1's grid is child 2, because the main grid sits at child 0.
                 if (numOfChildren > 2)//If the grid related to this button is present
                 {
-                    grid = GameObject.Find("Blueprint(Clone)").transform.GetChild(2);//There are more than 2 children objects, so we know the grid exists
+                    grid = newObj.transform.GetChild(2);//There are more than 2 children objects, so we know the grid exists
                     Vector3 gridMinScreen = Camera.main.WorldToScreenPoint(new Vector3(grid.position.x - .4f, grid.position.y - .4f, grid.position.z));//Create a screen coordinate adjustment with respect to the grid
                     Vector3 gridMaxScreen = Camera.main.WorldToScreenPoint(new Vector3(grid.position.x + 1.55f, grid.position.y + 1.55f, grid.position.z));//Create a screen coordinate adjustment with respect to the grid
                     //We sandwich this object over the grid by making the two object's edges adjust to one another.

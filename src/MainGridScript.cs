@@ -45,8 +45,7 @@ public class MainGridScript : MonoBehaviour {
         {
             for (int j = 0; j < width; j++) 
             {
-                GameObject mainPlane;
-                mainPlane = (GameObject)Instantiate(MainPlane, transform.position, Quaternion.identity);
+                GameObject mainPlane = (GameObject)Instantiate(MainPlane, transform.position, Quaternion.identity);
                 mainPlane.GetComponent<MainPlaneScript>().i = i;
                 mainPlane.GetComponent<MainPlaneScript>().j = j;
                 mainPlane.GetComponent<MainPlaneScript>().length = length;

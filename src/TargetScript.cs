@@ -317,7 +317,7 @@ public class TargetScript : MonoBehaviour {
         // Score is blocks times 1/sqrt(checks+1), plus scoreTimeConst minus seconds played; with
         // 40 block points, 3 checks and scoreTimeConst 30 at 20 s this gives 40*0.5 + 10 = 30.
         if(numChecks >= 0)
-            score = (int)(score * (float)Mathf.Sqrt((float)1/((float)(numChecks+1)))  + (scoreTimeConst - Time.timeSinceLevelLoad));
+            score = (int)(score * Mathf.Sqrt(1f/(numChecks+1)) + (scoreTimeConst - Time.timeSinceLevelLoad));
         return score;
     }
 
@@ -367,14 +367,14 @@ public class TargetScript : MonoBehaviour {
 
         // Perfect score is divided by sqrt(scoreCheckConst); at the default of 1 it does not
         // change.
-        perfectScore = (int)(perfectScore * (float)Mathf.Sqrt((float)1/((float)(scoreCheckConst))));
+        perfectScore = (int)(perfectScore * Mathf.Sqrt(1f/scoreCheckConst));
 
         int numStars;
         // Score above 70% of perfect gives 3 stars and above 40% gives 2; 1 star is the least a
         // win can earn.
-        if(((float)score/(float)perfectScore) > 0.7f)
+        if((float)score/perfectScore > 0.7f)
             numStars = 3;
-        else if(((float)score/(float)perfectScore) > 0.4f)
+        else if((float)score/perfectScore > 0.4f)
             numStars = 2;
         else
             numStars = 1;
@@ -393,7 +393,7 @@ public class TargetScript : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetInt("score_" + level, (int)Mathf.RoundToInt(Mathf.Max(currentScore, numStars)));
+            PlayerPrefs.SetInt("score_" + level, Mathf.RoundToInt(Mathf.Max(currentScore, numStars)));
         }
     }
 

@@ -19,7 +19,7 @@ public class TurnOnOff : MonoBehaviour {
             Transform child = transform.GetChild(i); 
             // The tag is the parent tag followed by the row and the column, so the parent tag and
             // any numCols above 9 change how the tag reads.
-            child.tag = string.Empty + transform.tag + i/numCols + i%numCols;
+            child.tag = transform.tag + i/numCols + i%numCols;
             child.gameObject.GetComponent<Renderer>().material.color = Color.black;
         }
 	}
@@ -41,7 +41,7 @@ public class TurnOnOff : MonoBehaviour {
 
                         // int.Parse needs the tag to be all digits, which holds only when the
                         // parent tag is numeric.
-                        int tagIndice = int.Parse(child.tag.ToString());
+                        int tagIndice = int.Parse(child.tag);
 
                         int index = numCols*numCols*tagIndice/100 + numCols*((tagIndice/10)%10) + tagIndice%10;
 
@@ -63,6 +63,6 @@ public class TurnOnOff : MonoBehaviour {
 
     public virtual void Main()
     {
-        CubeScript = (GameObject.Find("Cube") as GameObject).GetComponent(typeof(Cube)) as Cube;
+        CubeScript = GameObject.Find("Cube").GetComponent<Cube>();
     }
 }
