@@ -77,7 +77,7 @@ public class BlueprintScript : MonoBehaviour
     {
         // current is a flat array laid out layer, then row, then column: index =
         // layer*length*width + row*width + column.
-        int[] currentHash = currentObject.GetComponent<CurrentScript>().current;
+        int[] currentArray = currentObject.GetComponent<CurrentScript>().current;
         // The guide must be the last child of the current object, since it is instantiated after
         // all the cubes.
         Transform Child = currentObject.transform.GetChild(currentObject.transform.childCount-1);
@@ -95,7 +95,7 @@ public class BlueprintScript : MonoBehaviour
                 // + column.
                 Transform ChildObject = MainGridObject.transform.GetChild(ii * width + jj);
                 // For a 3x3 layer with id 1, row 2, column 0: 1*9 + 2*3 + 0 = 15.
-                ChildObject.GetComponent<MainPlaneScript>().changeMaterial(currentHash[id * length * width + ii * width + jj]);//Change the material to the active material in the current position
+                ChildObject.GetComponent<MainPlaneScript>().changeMaterial(currentArray[id * length * width + ii * width + jj]);//Change the material to the active material in the current position
             }
         }
         // Only the clicked layer is drawn with the "on" materials; all the others are switched to

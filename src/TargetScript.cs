@@ -89,8 +89,6 @@ public class TargetScript : MonoBehaviour {
                 float mouseX = -Input.GetAxis("Mouse X");
                 float mouseY = Input.GetAxis("Mouse Y");
 
-                float mousePosY = Input.mousePosition.y;
-
                 // Only the stronger axis is applied per frame, so a drag either spins around world
                 // y or tilts, never both.
                 if(Mathf.Abs(mouseX) >= Mathf.Abs(mouseY))

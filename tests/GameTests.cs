@@ -1,10 +1,10 @@
-// One test a job of shared/JOBS.md, then the rules that job rests on.
+// The game played through the host, one test a feature, then the rules each rests on.
 using System.Linq;
 using Xunit;
 
-public class JobTests : Play
+public class GameTests : Play
 {
-    // Job 1; a saved level keeps a later launch on the main screen.
+    // A saved level keeps a later launch on the main screen.
     [Theory]
     [InlineData("", "Tutorial")]
     [InlineData("level=1", "Main")]
@@ -18,7 +18,6 @@ public class JobTests : Play
         Assert.Equal(scene == "Tutorial", output.Contains("Loaded scene 2"));
     }
 
-    // Job 2
     [Theory]
     [InlineData("call MainMenu StartButtonPressed", "Menu")]
     [InlineData("click StartButton", "Menu")]
@@ -33,7 +32,6 @@ public class JobTests : Play
         Assert.NotNull(Seen("GameController"));
     }
 
-    // Job 3
     [Fact]
     public void TutorialPagesWrapAndItsButtonsOpenTheMenu()
     {
@@ -55,7 +53,7 @@ public class JobTests : Play
         Assert.Equal("Menu", Scene);
     }
 
-    // Job 4, with the second click
+    // The second click turns the cell back.
     [Fact]
     public void ToggleGridShowsAndHidesTheCellsCube()
     {
@@ -71,7 +69,7 @@ public class JobTests : Play
         Assert.Contains("scale=(0.00, 0.00, 0.00)", Seen("Cube12"));
     }
 
-    // Job 5, with the cap at the last level and the three-digit name
+    // The buttons stop at the last level; names have three digits.
     [Fact]
     public void LevelMenuShowsUnlockedLevelsWithNamesAndStarsAndLoadsOne()
     {
@@ -101,7 +99,6 @@ public class JobTests : Play
         return new[] { "Star1", "Star2", "Star3", "Trophy1", "Trophy2" }.Where(s => Seen(button + "/" + s) != null).ToArray();
     }
 
-    // Job 6
     [Fact]
     public void LevelStartShowsTheTargetFromTheTableAndItsTimerAndDragTurnsIt()
     {
@@ -132,7 +129,6 @@ public class JobTests : Play
         Assert.Contains("rot=(0.00, 315.00", Seen("Target(Clone)"));
     }
 
-    // Job 7
     [Theory]
     [InlineData("call Canvas BuildButtonPressed")]
     [InlineData("click Target(Clone)/BuildButton")]
@@ -168,7 +164,7 @@ public class JobTests : Play
         Assert.Contains("pos=(196.00, -64.00, 10.00)", Seen("Canvas/GC0"));
     }
 
-    // Job 8, with the colour cycle wrapping at numColors
+    // The colour cycle wraps at numColors.
     [Fact]
     public void EditingCyclesACellsColourAndLayerGridsSwitchTheShownLayer()
     {
@@ -197,7 +193,7 @@ public class JobTests : Play
         Assert.Contains("rot=(325.00, 295.00", Seen("Current(Clone)"));
     }
 
-    // Job 9, clear-all keeping the shown layer
+    // Clear-all keeps the shown layer.
     [Fact]
     public void ClearEmptiesTheShownLayerAndClearAllEveryLayer()
     {
@@ -216,7 +212,7 @@ public class JobTests : Play
         Assert.Null(Seen("Current(Clone)/current9"));
     }
 
-    // Job 10: a build a quarter turn off and one cell wrong stays in Check, the target turned to it.
+    // A build a quarter turn off and one cell wrong stays in Check, the target turned to it.
     [Fact]
     public void CheckShowsTheTargetTurnedBesideAWrongBuildAndBuildAgainCountsALook()
     {
@@ -269,7 +265,6 @@ public class JobTests : Play
         Assert.Equal("1", Sprite("Canvas/TimesLooked/Tens"));
     }
 
-    // Job 11
     [Fact]
     public void WinningEndsTheLevelWithStarsSavesProgressAndContinueOpensTheMenu()
     {
@@ -341,7 +336,6 @@ public class JobTests : Play
         Assert.Equal(after.Split(' '), Saved.Split('\n').Where(l => l != "").OrderBy(l => l));
     }
 
-    // Job 12
     [Fact]
     public void InLevelMenuOpensClosesRestartsAndExits()
     {
@@ -360,7 +354,6 @@ public class JobTests : Play
         Assert.Equal("Menu", Scene);
     }
 
-    // Job 13
     [Fact]
     public void TimerShowsMinutesAndSecondsSinceTheLevelLoaded()
     {
@@ -399,7 +392,7 @@ public class JobTests : Play
         Assert.Equal("0002", Timer("TimerBuild"));
     }
 
-    // Job 14, and a collision with any other object does nothing.
+    // Only the Player reaching the goal completes the level.
     [Theory]
     [InlineData("Player", "Menu")]
     [InlineData("Goal", "Level_0")]
